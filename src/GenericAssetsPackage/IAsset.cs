@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+
+namespace LANNOLIX.GenericAssetsPackage
+{
+	public interface IAsset<T>
+	{
+		Task<T> LoadAsync();
+		void Unload();
+	}
+}
