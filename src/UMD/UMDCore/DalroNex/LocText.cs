@@ -243,7 +243,7 @@ namespace LANNOLIX.Localization
 
             if (Application.IsPlaying(this))
             {
-                while (LocalizationManager.Instance == null || LocalizationManager.Instance.loadingStatus != LoadingStatus.loaded)
+                while (LocalizationManager.Instance == null || LocalizationManager.Instance.loadingStatus != LoadingStatus.Loaded)
                 {
                     yield return null;
                 }

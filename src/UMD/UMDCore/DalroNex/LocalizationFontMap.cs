@@ -106,6 +106,7 @@ namespace LANNOLIX.Localization
         void Validate()
         {
             _isDirty = false;
+            _isValid = true;
 
             FontDict previous = null;
 

@@ -1,0 +1,9 @@
+namespace LANNOLIX.Localization
+{
+	public enum LoadingStatus
+	{
+		NotLoaded,
+		Loading,
+		Loaded
+	}
+}
