@@ -20,12 +20,7 @@ namespace UnityEngine
 	public enum SystemLanguage
 	{
 		English,
-		French,
-		German,
-		Italian,
-		Japanese,
-		Spanish,
-		Unknown
+		French
 	}
 
 	public interface ISerializationCallbackReceiver
