@@ -53,7 +53,7 @@ namespace LANNOLIX.AssetBundleSystem
 
 		public bool DoesAssetBundleExist(string bundleName)
 		{
-			return File.Exists(Path.Combine(Application.streamingAssetsPath, bundleName));
+			return File.Exists(BundlePath(bundleName));
 		}
 
 		public bool IsAssetBundleLoaded(string bundleName)
@@ -72,7 +72,7 @@ namespace LANNOLIX.AssetBundleSystem
 				AssetBundle bundle = GetLoadedBundle(loadParams.bundleName);
 				if (bundle == null)
 				{
-					bundle = AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, loadParams.bundleName));
+					bundle = AssetBundle.LoadFromFile(BundlePath(loadParams.bundleName));
 				}
 				_bundlesByKey[loadParams.bundleKey] = bundle;
 			}
@@ -121,6 +121,11 @@ namespace LANNOLIX.AssetBundleSystem
 			request.error = (int)(bundle == null ? ErrorCode.BundleNotLoaded : ErrorCode.NoError);
 			request.typeAssetArray = bundle == null ? new T[0] : bundle.LoadAllAssets<T>();
 			yield break;
+		}
+
+		private static string BundlePath(string bundleName)
+		{
+			return Path.Combine(Application.streamingAssetsPath, bundleName);
 		}
 
 		private AssetBundle GetLoadedBundle(string bundleName)
