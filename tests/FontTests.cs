@@ -23,6 +23,11 @@ namespace LANNOLIX.Localization.Tests
 			_game = new Game("{ \"_localizationSettings\": { \"_useForceLanguage\": true, \"_forceLanguage\": \"fr\", \"_languageMaps\": [ "
 				+ "{ \"languageId\": \"fr\", \"substitutionLanguages\": [ { \"forPurpose\": \"fonts\", \"localeSubstitution\": \"test\" } ] } ] }, "
 				+ "\"_fontMap\": { \"fontTable\": { \"_keys\": [ \"fr\" ], \"_values\": [ { \"_keys\": [ \"Body\", \"Title\" ], \"_values\": [ \"Body\", \"Title\" ] } ] } } }");
+			LoadLanguage();
+		}
+
+		private void LoadLanguage()
+		{
 			_game.Load(_game.manager.LoadLanguage(
 				new LoadLanguageOptions() { resourcesPath = "Localization/" },
 				new LoadFontsOptions() { resourcesPath = "Fonts/", fontBundleNamesForFontIDs = _game.manager.GetFontIDsForCurrentLanguage() }));
@@ -47,6 +52,9 @@ namespace LANNOLIX.Localization.Tests
 			Assert.Equal("Body Outline", outline.name);
 			Assert.False(manager.GetFontMaterial("Title Outline", out _));
 			Assert.Equal(new[] { "Body", "Title" }, manager.GetFontIDsForCurrentLanguage().Keys);
+
+			LoadLanguage();
+			Assert.Equal("Body", manager.GetFontAsset("Body").name);
 		}
 
 		[Fact]

@@ -252,26 +252,26 @@ namespace LANNOLIX.Localization
 							keepAlive	= true
 						}
 					);
+			}
 
-				string resourcePath = fontsOptions.resourcesPath + $"{GetSubstitutionLanguage(LOCALIZATION_PURPOSE_FONTS)}/{GetSubstitutionLanguage(LOCALIZATION_PURPOSE_FONTS)}_";
+			string resourcePath = fontsOptions.resourcesPath + $"{GetSubstitutionLanguage(LOCALIZATION_PURPOSE_FONTS)}/{GetSubstitutionLanguage(LOCALIZATION_PURPOSE_FONTS)}_";
 
-				foreach( var fontBundleByFontIdPair in fontsOptions.fontBundleNamesForFontIDs )
+			foreach( var fontBundleByFontIdPair in fontsOptions.fontBundleNamesForFontIDs )
+			{
+				string fontResourceLocation = resourcePath + fontBundleByFontIdPair.Value + "/";
+
+				TMP_FontAsset loadedFontAsset = AssetBundleManager.instance.LoadAssetFromAssetBundle<TMP_FontAsset>(allFontsBundleName, fontBundleByFontIdPair.Value, out int errorCode, fontResourceLocation);
+
+				if( loadedFontAsset)
+					_fontAssetsByFontID[fontBundleByFontIdPair.Key] = loadedFontAsset;
+
+				if( errorCode != (int)AssetBundleManager.ErrorCode.NoError )
 				{
-					string fontResourceLocation = resourcePath + fontBundleByFontIdPair.Value + "/";
+					Debug.Log($"Code {errorCode} Failed To Load {fontResourceLocation}");
+					TMP_FontAsset fallbackTMPFontAsset = Resources.Load<TMP_FontAsset>($"{fontResourceLocation}");
 
-					TMP_FontAsset loadedFontAsset = AssetBundleManager.instance.LoadAssetFromAssetBundle<TMP_FontAsset>(allFontsBundleName, fontBundleByFontIdPair.Value, out int errorCode, fontResourceLocation);
-
-					if( loadedFontAsset)
-						_fontAssetsByFontID[fontBundleByFontIdPair.Key] = loadedFontAsset;
-
-					if( errorCode != (int)AssetBundleManager.ErrorCode.NoError )
-					{
-						Debug.Log($"Code {errorCode} Failed To Load {fontResourceLocation}");
-						TMP_FontAsset fallbackTMPFontAsset = Resources.Load<TMP_FontAsset>($"{fontResourceLocation}");
-
-						if (fallbackTMPFontAsset)
-							_fontAssetsByFontID[fontBundleByFontIdPair.Key] = fallbackTMPFontAsset;
-					}
+					if (fallbackTMPFontAsset)
+						_fontAssetsByFontID[fontBundleByFontIdPair.Key] = fallbackTMPFontAsset;
 				}
 			}
 
