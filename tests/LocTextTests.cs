@@ -16,10 +16,15 @@ namespace LANNOLIX.Localization.Tests
 			LocText title = game.NewText<TextMeshProUGUI>(TITLE);
 			LocText greeting = game.NewText<TextMeshProUGUI>(TITLE);
 			LocText farewell = game.NewText<TextMeshProUGUI>(TITLE);
+			LocText plain = game.NewText<TextMeshProUGUI>(TITLE);
 
 			game.Load();
+			greeting.SetTextByIDFormatIDs("greeting", new[] { "quit" });
 			greeting.SetTextByIDFormat("greeting", "Ana");
 			farewell.SetTextByIDFormatIDs("greeting", new[] { "title" });
+			plain.SetTextByIDFormat("greeting", "Ana");
+			plain.SetTextByIDFormatIDs("greeting", new[] { "title" });
+			plain.SetTextByID("greeting");
 			Assert.Equal("Welcome", title.CurrentText);
 			Assert.Equal("Display_Bd", title.currentFontName);
 
@@ -28,6 +33,7 @@ namespace LANNOLIX.Localization.Tests
 			Assert.Equal("Bienvenue", title.CurrentText);
 			Assert.Equal("Bonjour, Ana !", greeting.CurrentText);
 			Assert.Equal("Bonjour, Bienvenue !", farewell.CurrentText);
+			Assert.Equal("Bonjour, {0} !", plain.CurrentText);
 
 			TMP_Text titleText = title.TMPro;
 			Object.DestroyImmediate(title);

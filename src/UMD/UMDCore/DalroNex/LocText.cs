@@ -360,6 +360,8 @@ namespace LANNOLIX.Localization
             
             _setDirectly = false;
             _currentResourceId = resourceID;
+            _currentArgs = null;
+            _currentObjects = null;
             UpdateTextComponent(localizedValue);
 		}
 
@@ -384,6 +386,7 @@ namespace LANNOLIX.Localization
 
             _setDirectly = false;
             _currentResourceId = resourceID;
+            _currentArgs = null;
             _currentObjects = args;
             UpdateTextComponent(formatString);
 		}
