@@ -143,13 +143,15 @@ namespace LANNOLIX.Localization.Tests
 			LocalizationManager manager = game.manager;
 			manager.SetLocalizationTable(new Dictionary<string, string> { { "old", "Old" } });
 
-			manager.SetLocalizationTable(new Dictionary<string, string> { { "title", "Welcome" } });
+			manager.SetLocalizationTable(new Dictionary<string, string> { { "Title", "Welcome" } });
+			Assert.Equal("Welcome", manager.GetString("title"));
 			manager.AddUpdateString("title", "Hello");
-			manager.AddUpdateString("new", "New");
+			manager.AddUpdateString("New", "New");
 			manager.AddUpdateString(null, "Ignored");
 
 			Assert.False(manager.HasString("old"));
-			Assert.True(manager.HasString("new"));
+			Assert.True(manager.HasString("NEW"));
+			Assert.Equal("New", manager.GetString("new"));
 			Assert.Equal("Hello", manager.GetString("title"));
 		}
 

@@ -126,7 +126,7 @@ namespace LANNOLIX.Localization
 			locTable.Clear();
 			foreach (var kvp in replacement)
 			{
-				locTable[kvp.Key] = kvp.Value;
+				locTable[kvp.Key.ToLower()] = kvp.Value;
 			}
 		}
 		#endregion
@@ -377,7 +377,7 @@ namespace LANNOLIX.Localization
 				return false;
 			}
 			
-			return _loadedLocTable.locTable.Keys.Contains(resourceID);
+			return _loadedLocTable.locTable.Keys.Contains(resourceID.ToLower());
 		}
 		
 		public void AddUpdateString(string resourceID, string value)
@@ -386,6 +386,8 @@ namespace LANNOLIX.Localization
 			{
 				return;
 			}
+			
+			resourceID = resourceID.ToLower();
 			
 			if (HasString(resourceID))
 			{
