@@ -25,7 +25,7 @@ namespace LANNOLIX.Localization
 		
 		public bool loadLocalizationInternally = true;
 		
-		private FontDict _fontBundleNamesByBundleId = new FontDict();
+		private FontDict _fontBundleNamesByFontId = new FontDict();
 		private readonly Dictionary<string, TMP_FontAsset> _fontAssetsByFontID = new Dictionary<string, TMP_FontAsset>();
 		private readonly Dictionary<string, Material> _fontMaterialsByName = new Dictionary<string, Material>();
 
@@ -77,10 +77,10 @@ namespace LANNOLIX.Localization
 			}
 			_instance = this;
 			
-			Type tmt = typeof(TMP_Text);
-			FieldInfo lm = tmt.GetField("localizationManager");
-			if (lm!=null)
-				lm.SetValue(tmt, _instance);
+			Type textType = typeof(TMP_Text);
+			FieldInfo localizationManagerField = textType.GetField("localizationManager");
+			if (localizationManagerField!=null)
+				localizationManagerField.SetValue(textType, _instance);
 
 			localizationSettings.InitSettings();
 			
@@ -212,19 +212,19 @@ namespace LANNOLIX.Localization
 				if ( localizationSettings.FallbackRules == (int)GetFallbackRules.Always || 
 					localizationSettings.FallbackRules == (int)GetFallbackRules.OnMissing )
 				{
-					string fallbackbundleName = "localization_" + localizationSettings.FallbackLanguageTag();
+					string fallbackBundleName = "localization_" + localizationSettings.FallbackLanguageTag();
 
 					switch (loadLocalizationDataFrom)
 					{
 						case LoadLocalizationDataFrom.LoadFromAssetBundlesFirstThenResources:
 						case LoadLocalizationDataFrom.LoadFromBuiltFile:
 						{
-							yield return LoadLocTableFromAssetBundle(true, fallbackbundleName, languageOptions.resourcesPath);
+							yield return LoadLocTableFromAssetBundle(true, fallbackBundleName, languageOptions.resourcesPath);
 							break;
 						}
 						case LoadLocalizationDataFrom.LoadOnlyFromResources:
 						{
-							yield return LoadLocTableFromResources( true, fallbackbundleName, languageOptions.resourcesPath);
+							yield return LoadLocTableFromResources( true, fallbackBundleName, languageOptions.resourcesPath);
 							break;
 						}
 					}
@@ -233,12 +233,12 @@ namespace LANNOLIX.Localization
 
 			_fontAssetsByFontID.Clear();
 			
-			foreach( string fontBundleName in _fontBundleNamesByBundleId.Values )
+			foreach( string fontBundleName in _fontBundleNamesByFontId.Values )
 				AssetBundleManager.instance.UnloadAssetBundle(fontBundleName, fontBundleName, true, true, true);
 
 			_fontAssetsByFontID["fallback"] = Resources.Load<TMP_FontAsset>($"Fonts/fallback/fallback");
 
-			_fontBundleNamesByBundleId = fontsOptions.fontBundleNamesForFontIDs;
+			_fontBundleNamesByFontId = fontsOptions.fontBundleNamesForFontIDs;
 			string allFontsBundleName = GetSubstitutionLanguage(LOCALIZATION_PURPOSE_FONTS) + "_fonts";
 
 			if(AssetBundleSettings.instance.loadMethod == AssetBundleSettings.LoadMethod.AlwaysLoadFromResourcesFolderInsteadOfBundle || !AssetBundleManager.instance.IsAssetBundleLoaded(allFontsBundleName))
@@ -501,7 +501,7 @@ namespace LANNOLIX.Localization
 		{
 			string value = null;
 			
-			var resultValue = GetStringResultCode.NotFound;
+			var resultCode = GetStringResultCode.NotFound;
 
 			LocalizationData tableLoc;
 			// The loaded table is skipped when the fallback is always used.
@@ -512,20 +512,20 @@ namespace LANNOLIX.Localization
 				{
 					if (tableLoc.locTable.TryGetValue(resourceID, out value))
 					{
-						resultValue = GetStringResultCode.FoundInLoaded;
+						resultCode = GetStringResultCode.FoundInLoaded;
 					}
 				}
 			}
 
 
-			if (getFallbackRules == GetFallbackRules.Always || (resultValue == GetStringResultCode.NotFound && getFallbackRules == GetFallbackRules.OnMissing))
+			if (getFallbackRules == GetFallbackRules.Always || (resultCode == GetStringResultCode.NotFound && getFallbackRules == GetFallbackRules.OnMissing))
 			{
 				tableLoc = _fallbackLocTable;
 				if (tableLoc)
 				{
 					if (tableLoc.locTable.TryGetValue(resourceID, out value))
 					{
-						resultValue = GetStringResultCode.FoundInFallback;
+						resultCode = GetStringResultCode.FoundInFallback;
 					}
 				}
 			}
@@ -533,7 +533,7 @@ namespace LANNOLIX.Localization
 			result = new GetStringResult()
 			{
 				resultValue	= value,
-				resultCode	= resultValue
+				resultCode	= resultCode
 			};
 		}
 		#endregion
