@@ -236,7 +236,7 @@ namespace LANNOLIX.Localization
 			foreach( string fontBundleName in _fontBundleNamesByFontId.Values )
 				AssetBundleManager.instance.UnloadAssetBundle(fontBundleName, fontBundleName, true, true, true);
 
-			_fontAssetsByFontID["fallback"] = Resources.Load<TMP_FontAsset>($"Fonts/fallback/fallback");
+			_fontAssetsByFontID["fallback"] = Resources.Load<TMP_FontAsset>("Fonts/fallback/fallback");
 
 			_fontBundleNamesByFontId = fontsOptions.fontBundleNamesForFontIDs;
 			string allFontsBundleName = GetSubstitutionLanguage(LOCALIZATION_PURPOSE_FONTS) + "_fonts";
@@ -268,7 +268,7 @@ namespace LANNOLIX.Localization
 				if( errorCode != (int)AssetBundleManager.ErrorCode.NoError )
 				{
 					Debug.Log($"Code {errorCode} Failed To Load {fontResourceLocation}");
-					TMP_FontAsset fallbackTMPFontAsset = Resources.Load<TMP_FontAsset>($"{fontResourceLocation}");
+					TMP_FontAsset fallbackTMPFontAsset = Resources.Load<TMP_FontAsset>(fontResourceLocation);
 
 					if (fallbackTMPFontAsset)
 						_fontAssetsByFontID[fontBundleByFontIdPair.Key] = fallbackTMPFontAsset;
@@ -282,7 +282,7 @@ namespace LANNOLIX.Localization
 
 			yield return AssetBundleManager.instance.LoadAssetTypeFromAssetBundleAsync(matReq);
 
-			if (matReq.error == 0)
+			if (matReq.error == (int)AssetBundleManager.ErrorCode.NoError)
 			{
 				foreach (Material mat in matReq.typeAssetArray)
 				{
@@ -602,7 +602,7 @@ namespace LANNOLIX.Localization
 				_fontAssetsByFontID.TryGetValue("fallback", out asset);
 				if (!asset)
 				{
-					asset = Resources.Load<TMP_FontAsset>($"Fonts/fallback/fallback");
+					asset = Resources.Load<TMP_FontAsset>("Fonts/fallback/fallback");
 				}
 			}
 			
