@@ -321,16 +321,16 @@ namespace LANNOLIX.Localization
 
                 if (newAsset)
 				{
-                    var currentSharedMaterialNameSplit = textMeshPro.fontSharedMaterial.name;
+                    var currentSharedMaterialName = textMeshPro.fontSharedMaterial.name;
 					var currentFontShaderName = textMeshPro.font.material.shader.name;
 
                     textMeshPro.font = newAsset;
 
-                    bool isDifferentMaterial = !string.Equals(textMeshPro.fontSharedMaterial.name, currentSharedMaterialNameSplit, System.StringComparison.OrdinalIgnoreCase);
-                    bool materialStartsWithAssetName = currentSharedMaterialNameSplit.IndexOf(newAsset.name) > -1;
+                    bool isDifferentMaterial = !string.Equals(textMeshPro.fontSharedMaterial.name, currentSharedMaterialName, System.StringComparison.OrdinalIgnoreCase);
+                    bool materialStartsWithAssetName = currentSharedMaterialName.IndexOf(newAsset.name) > -1;
 
                     Material mat;
-                    bool hasMaterial = LocalizationManager.Instance.GetFontMaterial(currentSharedMaterialNameSplit, out mat);
+                    bool hasMaterial = LocalizationManager.Instance.GetFontMaterial(currentSharedMaterialName, out mat);
                     if (isDifferentMaterial && materialStartsWithAssetName && hasMaterial)
                     {         
                         textMeshPro.fontSharedMaterial = mat;
