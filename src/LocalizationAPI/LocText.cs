@@ -322,7 +322,6 @@ namespace LANNOLIX.Localization
                 if (newAsset)
 				{
                     var currentSharedMaterialName = textMeshPro.fontSharedMaterial.name;
-					var currentFontShaderName = textMeshPro.font.material.shader.name;
 
                     textMeshPro.font = newAsset;
 

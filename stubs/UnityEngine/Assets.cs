@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public class Material : Object
 	{
-		public Shader shader;
 	}
 
 	public class Shader : Object
