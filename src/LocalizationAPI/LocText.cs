@@ -199,10 +199,9 @@ namespace LANNOLIX.Localization
 
             if (textMeshPro)
             {
-                ILayoutElement t;
-                if((t = (textMeshPro as ILayoutElement))!=null)
+                if (textMeshPro is ILayoutElement layoutElement)
                 {
-                    return t;
+                    return layoutElement;
                 }
             }
             
