@@ -331,11 +331,11 @@ namespace LANNOLIX.Localization
 			
 			if (!isFallback)
 			{
-				_loadedLocTable = loadedLocTableRequest.asset as LocalizationData;
+				_loadedLocTable = loadedLocTableRequest.asset;
 			}
 			else
 			{
-				_fallbackLocTable = loadedLocTableRequest.asset as LocalizationData;
+				_fallbackLocTable = loadedLocTableRequest.asset;
 			}
 		}
 
